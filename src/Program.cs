@@ -27,7 +27,8 @@ namespace Autoflash
                     if (theprocess.ProcessName == "SCM"||theprocess.ProcessName.IndexOf("ECTool")!=-1)
                     {
                         theprocess.CloseMainWindow();
-                        theprocess.Kill();
+                        // CloseMainWindow() may already have ended it; that must not end the run.
+                        try { theprocess.Kill(); } catch when (theprocess.HasExited) { }
                     }
                 }
                 string teststring = "Script.ini";
