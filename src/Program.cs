@@ -41,16 +41,17 @@ namespace Autoflash
                 }
                 par.Close();
                 // Only the last line survives the loop; a line without '=' throws here and ends
-                // the program silently.
+                // the program with an error.
                 teststring = testarray[1];
                 string paths = teststring;
                 testarray = paths.Split(',');
                 // Arguments stop at the second comma; with no comma, this throws.
                 Process.Start(Application.StartupPath + "\\" + testarray[0], testarray[1]);
             }
-            catch
+            catch (Exception e)
             {
-
+                Console.Error.WriteLine(e.Message);
+                Environment.ExitCode = 1;
             }
 
         }
