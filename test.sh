@@ -21,7 +21,7 @@ check launch "$out" "flashtool -f firmware.bin
 rc=0"
 kill "$@" 2>/dev/null
 
-# a last line without a comma launches nothing, and the program says why and exits 1
+# a last line without a comma launches nothing, and the program exits 1
 run '[Flash]\nTool=stubs/flashtool,-f a\nTool=stubs/flashtool\n'
 check "no comma" "$out" "rc=1"
 
