@@ -31,22 +31,22 @@ namespace Autoflash
                         try { theprocess.Kill(); } catch when (theprocess.HasExited) { }
                     }
                 }
-                string teststring = "Script.ini";
-                string[] testarray = new string[] { };
-                StreamReader par = new StreamReader(Application.StartupPath + "\\" + teststring);
-                while (par.Peek() >= 0)
+                string inistring = "Script.ini";
+                string[] iniparts = new string[] { };
+                StreamReader reader = new StreamReader(Application.StartupPath + "\\" + inistring);
+                while (reader.Peek() >= 0)
                 {
-                    string comp = par.ReadLine();
-                    testarray = comp.Split('=');
+                    string line = reader.ReadLine();
+                    iniparts = line.Split('=');
                 }
-                par.Close();
+                reader.Close();
                 // Only the last line survives the loop; a line without '=' throws here and ends
                 // the program with an error.
-                teststring = testarray[1];
-                string paths = teststring;
-                testarray = paths.Split(',');
+                inistring = iniparts[1];
+                string paths = inistring;
+                iniparts = paths.Split(',');
                 // Arguments stop at the second comma; with no comma, this throws.
-                Process.Start(Application.StartupPath + "\\" + testarray[0], testarray[1]);
+                Process.Start(Application.StartupPath + "\\" + iniparts[0], iniparts[1]);
             }
             catch (Exception e)
             {
