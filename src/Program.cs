@@ -43,8 +43,7 @@ namespace Autoflash
                 // Only the last line survives the loop; a line without '=' throws here and ends
                 // the program with an error.
                 inistring = iniparts[1];
-                string paths = inistring;
-                iniparts = paths.Split(',');
+                iniparts = inistring.Split(',');
                 // Arguments stop at the second comma; with no comma, this throws.
                 Process.Start(Application.StartupPath + "\\" + iniparts[0], iniparts[1]);
             }
